@@ -120,5 +120,6 @@ public class ActPackage_ : MonoBehaviour
 
   public void Reload()
   {
+    if (isinit) webviewobj.LoadURLWithData(GetAccessURL());
   }
 }

@@ -45,6 +45,8 @@ public class OsusumePack : MonoBehaviour
         errmessage = string.Empty;
         // Starts hidden so the panel appears only through Display or LoadUniWebView.
         if (frame.activeSelf) frame.SetActive(false);
+        rate = Act.ActData.GetInt("actadrate");
+        installed = Act.ActData.GetString("actadpackage");
         ic = gameObject.AddComponent<InstallCheckPlugin>();
         spritecoll2d = sprite.GetComponent<Collider2D>();
         // Created once here so that SetUniWebViewMargin and the ViewStat setter have a web view to
@@ -160,5 +162,6 @@ public class OsusumePack : MonoBehaviour
 
     public void Reload()
     {
+        if (isinit) webviewobj.LoadURLWithData(GetAccessURL());
     }
 }
