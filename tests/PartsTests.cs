@@ -65,7 +65,7 @@ public class PartsTests : Scene
     static dynamic Panel(Type type, string name)
     {
         UICamera.mainCamera = Add<Camera>("UICamera");
-        return typeof(TitleScene).GetMethod("Panel").MakeGenericMethod(type).Invoke(null, new object[] { name });
+        return type == typeof(ActPackage_) ? TitleScene.Panel<ActPackage_>(name) : TitleScene.Panel<OsusumePack>(name);
     }
 
     [Theory]
