@@ -40,7 +40,7 @@ public class TitleManager : MonoBehaviour {
 
         // OnStartBtn overwrites this value, so the caution notice stops after the first start
         // press.
-        if (PlayerPrefs.GetString("最初のタイトル") == "最初") {
+        if (PlayerPrefs.GetString("最初のタイトル", "最初") == "最初") {
             caution.PlayForward();
 
             yield return new WaitForSeconds(4);

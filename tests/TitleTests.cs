@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 
 public class TitleTests : Scene
@@ -12,9 +13,10 @@ public class TitleTests : Scene
         });
     }
 
-    static TitleManager Menu()
+    static TitleManager Menu(UnityAction cautionFinished = null)
     {
         TitleManager title = Title();
+        if (cautionFinished != null) title.caution.onFinished.AddListener(cautionFinished);
         Assert.True(EngineLoop.RunUntil(() => title.btns.value == 1f, 15f));
         return title;
     }
@@ -22,13 +24,18 @@ public class TitleTests : Scene
     [Fact]
     public void Title_MenuThenStartOpensOpenningFirstThenSelect()
     {
-        TitleManager title = Menu();
+        int cautions = 0;
+        TitleManager title = Menu(() => cautions++);
+        // The caution notice played forward and back before the menu.
+        Assert.Equal(2, cautions);
+        Assert.Equal(0f, title.caution.value);
         Assert.Equal("bgm", AudioController.music);
         Assert.False(title.block.activeSelf);
         title.OnStartBtn();
         Assert.True(LoadsScene("Openning"));
 
-        Menu().OnStartBtn();
+        Menu(() => cautions++).OnStartBtn();
+        Assert.Equal(2, cautions);
         Assert.True(LoadsScene("Select"));
     }
 
