@@ -32,8 +32,7 @@ public class InputSt06 : MonoBehaviour
     }
     public void OnOkBtn()
     {
-        // The OK collider is disabled on every press and is never re-enabled here, even after a
-        // wrong answer.
+        // The OK collider is disabled on every press; INgAfter turns it back on after a wrong answer.
         okbtn.GetComponent<Collider>().enabled = false;
         BtnCheck();
     }
@@ -68,6 +67,7 @@ public class InputSt06 : MonoBehaviour
         {
             btncols[i].enabled = true;
         }
+        okbtn.GetComponent<Collider>().enabled = true;
         batsu.SetActive(false);
         mana.ui.tool.action.obj.SetActive(true);
     }

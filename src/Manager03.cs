@@ -222,7 +222,7 @@ public class Manager03 : GameManager
         }
         else
         {
-            st03up.boxopen.SetActive(false);
+            st03up.boxopen.SetActive(true);
             TextShow("共通セリフ", 26, true);
         }
     }

@@ -32,9 +32,8 @@ public class St05_Input : MonoBehaviour
         }
         else
         {
-            // The test is <=, so one digit past input_max is still accepted; with input_max 3 a
-            // fourth digit gets added.
-            if (input_cnt <= input_max)
+            // Digits past input_max are ignored.
+            if (input_cnt < input_max)
             {
                 input_cnt++;
                 input_text += num;

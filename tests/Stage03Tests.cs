@@ -63,7 +63,7 @@ public class Stage03Tests : Scene
         TapSlot(2);
         for (int i = 0; i < 4; i++) mana.OnUpScr02Box();
         Assert.False(st03up.iceob[2].activeSelf);
-        Assert.False(st03up.boxopen.activeSelf);
+        Assert.True(st03up.boxopen.activeSelf);
         Assert.Equal("item_3_david,item_3_photo_1,", mana.item.item_state);
 
         mana.UpscreenShow("Up_Scr02_apparatus");

@@ -104,7 +104,9 @@ public class Stage05Tests : Scene
         EngineLoop.Run(1f);
         Assert.True(key.GetComponent<SpriteRenderer>().enabled && key.GetComponent<Collider>().enabled);
         Assert.True(up.st05_input_obj.activeSelf);
-        Enter(mana, "2580");
+        up.st05_input.autocheck = false;
+        Enter(mana, "25801");
+        up.st05_input.TenkeyInput(100);
         Assert.False(up.st05_input_obj.activeSelf);
 
         int opened = 0;

@@ -184,7 +184,7 @@ public class Stage06Tests : Scene
         Assert.False(dial.btncols[2].enabled);
         EngineLoop.Run(0.6f);
         Assert.False(dial.batsu.activeSelf);
-        Assert.True(dial.btncols[2].enabled);
+        Assert.True(dial.btncols[2].enabled && dial.okbtn.GetComponent<Collider>().enabled);
         Assert.True(mana.ui.tool.action.obj.activeSelf);
 
         foreach (int num in new[] { 0, 0, 0, 1, 1, 2, 2, 2, 2 }) dial.OnBtn(num);
