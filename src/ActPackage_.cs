@@ -37,12 +37,10 @@ public class ActPackage_ : MonoBehaviour
     installed = Act.ActData.GetString("actadpackage");
     ic = gameObject.AddComponent<InstallCheckPlugin>();
     spritecoll2d = sprite.GetComponent<Collider2D>();
-    Action<string> po = msg => Debug.Log(string.Format("CallFromJS[{0}]", msg));
-
     if (webviewobj == null)
       {
         webviewobj = gameObject.AddComponent<WebViewObject>();
-        webviewobj.Init(po, false, string.Empty, null, null, true);
+        webviewobj.Init(msg => Debug.Log(string.Format("CallFromJS[{0}]", msg)), false, string.Empty, null, null, true);
       }
   }
   protected void Start()
@@ -105,8 +103,7 @@ public class ActPackage_ : MonoBehaviour
   }
   private string GetAccessURL()
   {
-    string fid = string.Empty;
-    fid = "10231";
+    string fid = "10231";
     string url = PublicMethod.StringBuild(ServerExamination.BaseURL.TrimEnd('/').Replace("restaurant", string.Empty), "api/escape/actpackage.php", "?fid=", fid, "&os=", "android", "&version=", "102", "&unique_id=", Crypt.Decrypt(PlayerPrefs.GetString("クッキー")));
     Debug.Log("ActWebViewURL------>URL：" + url);
     return url;

@@ -113,7 +113,7 @@ public class Manager02 : GameManager
     {
         base.LocationEvent(screen_num);
 
-        switch ((int)location_index)
+        switch (location_index)
         {
             case 0:
                 break;

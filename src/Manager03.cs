@@ -111,7 +111,7 @@ public class Manager03 : GameManager
     {
         base.LocationEvent(screen_num);
 
-        switch ((int)location_index)
+        switch (location_index)
         {
             case 0:
                 break;

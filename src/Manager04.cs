@@ -105,7 +105,7 @@ public class Manager04 : GameManager
     {
         base.LocationEvent(screen_num);
 
-        switch ((int)location_index)
+        switch (location_index)
         {
             case 0:
                 break;

@@ -620,7 +620,7 @@ public class Manager06 : GameManager {
 		for (int i = 0; i < st06up.st06_finger.Length; i++) {
 			// Builds the order as a string in index order, e.g. sprites 2,0,1 give "201", which
 			// must equal finger_answer exactly.
-			st_answer += string.Empty + st06up.st06_finger[i].GetNowSpriteNum();
+			st_answer += st06up.st06_finger[i].GetNowSpriteNum();
 		}
 
 		if (finger_answer == st_answer) {
