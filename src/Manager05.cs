@@ -69,13 +69,12 @@ public class Manager05 : GameManager
 	protected override void Gimmic(Transform obj3d = null, Transform obj2d = null)
 	{
 		base.Gimmic(obj3d, obj2d);
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string name_3d = string.Empty;
+		string name_2d = string.Empty;
 		if (obj3d != null)
 		{
-			text = obj3d.name;
-			string text3 = text;
-			switch (text3)
+			name_3d = obj3d.name;
+			switch (name_3d)
 			{
 			case "Scr00Stair":
 				OnScrTapMove(1);
@@ -140,7 +139,7 @@ public class Manager05 : GameManager
 		}
 		if (obj2d != null)
 		{
-			text2 = obj2d.name;
+			name_2d = obj2d.name;
 		}
 	}
 

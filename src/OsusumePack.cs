@@ -137,13 +137,12 @@ public class OsusumePack : MonoBehaviour
 
     string GetAccessURL()
     {
-        string unique_id = string.Empty;
-        unique_id = "10231";
+        string fid = "10231";
 
         string accessURL = PublicMethod.StringBuild(ServerExamination.BaseURL
         , "osusume/osusumepack.php"
         , "?fid="
-        , unique_id
+        , fid
         , "&os="
         , "android"
         , "&version="
