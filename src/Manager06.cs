@@ -28,8 +28,6 @@ public class Manager06 : GameManager {
 	public string
 		finger_answer;
 
-	static Dictionary<string, int> qd;
-
 	//以下ゲーム進行用に共通で使える関数群
 
 	protected override IEnumerator Start() {
