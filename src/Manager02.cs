@@ -242,8 +242,7 @@ public class Manager02 : GameManager
             // The final state disables the cardboard collider so the break cannot repeat.
             st02tween.cardboard.GetComponent<Collider>().enabled = false;
 
-            TextShow("ステージ02セリフ", 8, true)
-                ;
+            TextShow("ステージ02セリフ", 8, true);
         }
     }
 
