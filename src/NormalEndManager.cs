@@ -3,7 +3,7 @@ using System.Collections;
 using DG.Tweening;
 using System.Collections.Generic;
 using Tween = DG.Tweening;
-using spine;
+using Spine;
 
 public class NormalEndManager : GameManager
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using System.Collections.Generic;
-using spine;
+using Spine;
 
 public class OpeningManager : GameManager
 {

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections;
 using DG.Tweening;
 using System.Collections.Generic;
-using spine;
+using Spine;
 
 public class SelectManager : MonoBehaviour
 {
